@@ -5,6 +5,9 @@ namespace AlraLio.IntelliTraxBCP.Interpolation
 	/// </summary>
 	public interface IInterpolation
 	{
+		/// <summary>
+		/// X is an integer coordinate along the sheet.
+		/// </summary>
 		double FindInterpolatedPoint ( int iCoordX );
 		void Clear();
 		void AddPoint(ReflPoint point);
