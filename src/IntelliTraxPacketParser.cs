@@ -49,9 +49,9 @@ namespace AlraLio.IntelliTraxBCP
 			m_payloadStatus = (EPayloadStatus) 
 				( ( m_usCommand & 0x3000 ) >> 12 );
 			m_payloadSolicition = (EPayloadSolicition) (( m_usCommand & 0x800 ) >> 11 );
-			// 0xCFFF clears status and solicitation but keeps the two type bits, so a reply keeps
+			// 0xC7FF clears status and solicitation but keeps the two type bits, so a reply keeps
 			// 0x8000 in its ID, as in 0x8068 or 0x8080.
-			m_usCommand = (ushort) ( m_usCommand & 0xCfff );				// mask off the status bits
+			m_usCommand = (ushort) ( m_usCommand & 0xC7ff );				// mask off the status and solicitation bits
 			// The payload handed out excludes the command word, so parsers index it from 0.
 			m_payload = new Byte[ packet_payload.Length - 2 ];
 			m_usErrorCodes = new ushort[0];

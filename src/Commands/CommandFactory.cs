@@ -185,7 +185,7 @@ namespace AlraLio.IntelliTraxBCP.Commands
             {
                 char[] instNameChars = strInstrName.ToCharArray(0,strInstrName.Length);
                 for (int i=0;i<instNameChars.Length;i++){
-                    if(i == NUM_FILTERS) { break; }
+                    if(i==32) { break; }
                     instNameBytes[i] = (byte)instNameChars[i];
                 }
             }

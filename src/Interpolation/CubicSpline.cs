@@ -14,7 +14,7 @@ namespace AlraLio.IntelliTraxBCP.Interpolation
 		
 		/// <summary>
 		/// The x values must be strictly increasing and there must be at least two points, or the
-		/// divisions break; the natural spline uses zero end slopes, 0.0, not 1e30.
+		/// divisions break; 1e30 for both end slopes selects the natural spline.
 		/// </summary>
 		override public double FindInterpolatedPoint(int iCoordX)
 		{
@@ -28,8 +28,8 @@ namespace AlraLio.IntelliTraxBCP.Interpolation
 			spline (arrXValues, 
 				arrYValues, 
 				iNumVals,
-				0.0, 
-				0.0,
+				1e30, 
+				1e30,
 				arrSecondDerivValues);
 
 			double dSpline;
