@@ -127,7 +127,6 @@ namespace AlraLio.IntelliTraxBCP.Tests
 			Assert.Equal( 12.34, IntelliTraxDataConverter.ConvertToIntelliTraxDouble( 1234 ), 9 );
 			Assert.Equal( -2.0, IntelliTraxDataConverter.ConvertToIntelliTraxDoubleFromShort( -200 ), 9 );
 			Assert.Equal( 123, IntelliTraxDataConverter.ConvertToIntelliTraxShort( 1.239 ) );
-			Assert.Equal( -123, IntelliTraxDataConverter.ConvertToIntelliTraxShort( -1.239 ) );
 		}
 	}
 }

@@ -48,7 +48,10 @@ namespace AlraLio.IntelliTraxBCP.Tests
 		{
 			MemoryStream stream = new MemoryStream();
 			foreach ( BCPPacket packet in packets )
-				stream.Write( packet.GetPacket(), 0, packet.GetPacket().Length );
+			{
+				byte[] frame = packet.GetPacket();
+				stream.Write( frame, 0, frame.Length );
+			}
 			stream.Position = 0;
 			return stream;
 		}
