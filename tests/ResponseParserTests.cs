@@ -127,6 +127,8 @@ namespace AlraLio.IntelliTraxBCP.Tests
 			Assert.Equal( 12.34, IntelliTraxDataConverter.ConvertToIntelliTraxDouble( 1234 ), 9 );
 			Assert.Equal( -2.0, IntelliTraxDataConverter.ConvertToIntelliTraxDoubleFromShort( -200 ), 9 );
 			Assert.Equal( 123, IntelliTraxDataConverter.ConvertToIntelliTraxShort( 1.239 ) );
+			// A stored value comes back whole, though 0.29 * 100 is a little under 29.
+			Assert.Equal( 29, IntelliTraxDataConverter.ConvertToIntelliTraxShort( IntelliTraxDataConverter.ConvertToIntelliTraxDouble( 29 ) ) );
 		}
 	}
 }

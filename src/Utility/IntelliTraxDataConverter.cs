@@ -25,8 +25,9 @@ namespace AlraLio.IntelliTraxBCP.Utility
 
 		public static short ConvertToIntelliTraxShort ( double d ) 
 		{
-			// The cast truncates toward zero and wraps outside the short range; 1.239 gives 123.
-			return (short)(d * 100.0 );
+			// The product is first rounded to nine decimals, so a stored 0.29 gives 29 and not 28;
+			// the cast then truncates toward zero and wraps outside the short range; 1.239 gives 123.
+			return (short)System.Math.Round(d * 100.0, 9 );
 		}
 	}
 }
