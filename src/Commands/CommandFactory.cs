@@ -825,8 +825,8 @@ namespace AlraLio.IntelliTraxBCP.Commands
         {
             byte[] arWCommand   = ByteFormatter.GetBytes(SwapBytes.Swap(TRK_BOARD_SERIAL_NUM));
             // This field has no fixed width. It is sized to the string plus one zero terminator,
-            // so "AB" gives a three-byte field and a five-byte packet.
-            byte[] serNumBytes  = new Byte[strSerNum.Length + 1];   //name field + NULL end
+            // so "AB" gives a three-byte field and a five-byte packet, and null a single zero byte.
+            byte[] serNumBytes  = new Byte[(strSerNum == null ? 0 : strSerNum.Length) + 1];   //name field + NULL end
             byte[] packet       = new byte[arWCommand.Length + serNumBytes.Length];
             
             Array.Clear(serNumBytes,0,serNumBytes.Length);
@@ -853,7 +853,7 @@ namespace AlraLio.IntelliTraxBCP.Commands
             byte[] arWCommand   = ByteFormatter.GetBytes(SwapBytes.Swap(TRK_NCIS_BOARD_SERIAL_NUM));
             // As with the tracking board, the field is the string length plus a trailing zero
             // byte.
-            byte[] serNumBytes  = new Byte[strSerNum.Length + 1];   //name field + NULL end
+            byte[] serNumBytes  = new Byte[(strSerNum == null ? 0 : strSerNum.Length) + 1];   //name field + NULL end
             byte[] packet       = new byte[arWCommand.Length + serNumBytes.Length];
             
             Array.Clear(serNumBytes,0,serNumBytes.Length);
