@@ -18,7 +18,7 @@ namespace AlraLio.IntelliTraxBCP
 		public IntelliTraxPacketParser [] ReadPacketParser ( ushort commandComplete, int iMSTimeout ) 
 		{
 			// The reader is not checked for null here; a null one makes the worker's call fail,
-			// and the error is swallowed.
+			// and that error is thrown as "Read Failed".
 			Worker w = new Worker (m_intelliTraxPacketParserReader, commandComplete );
 			Thread t = new Thread ( new ThreadStart (w.OnRun ));
 			
@@ -33,7 +33,6 @@ namespace AlraLio.IntelliTraxBCP
 				throw (new System.ApplicationException("Read Timeout"));
 			}
 
-			// May return null if the read threw, because OnRun discards every exception.
 			return w.GetPacketParsers ();
 		}
 
@@ -42,6 +41,7 @@ namespace AlraLio.IntelliTraxBCP
 			private ushort m_commandComplete;
 			private IntelliTraxPacketParserReader m_reader;
 			private IntelliTraxPacketParser [] m_packetParsers;
+			private Exception m_exception;
 
 			public Worker ( IntelliTraxPacketParserReader reader, 
 				ushort commandComplete)
@@ -58,7 +58,10 @@ namespace AlraLio.IntelliTraxBCP
 				{
 					m_packetParsers = m_reader.ReadPacketParser ( m_commandComplete );
 				} 
-				catch {}
+				catch ( Exception e )
+				{
+					m_exception = e;
+				}
 			}
 
 			/// <summary>
@@ -66,8 +69,11 @@ namespace AlraLio.IntelliTraxBCP
 			/// did not abort.
 			/// </summary>
 			/// <returns></returns>
+			/// <exception cref="System.ApplicationException">"Read Failed", with the reader's error as inner exception</exception>
 			public IntelliTraxPacketParser[] GetPacketParsers() 
 			{
+				if ( m_exception != null )
+					throw new System.ApplicationException( "Read Failed", m_exception );
 				return m_packetParsers;
 			}
 		}
