@@ -120,6 +120,9 @@ namespace AlraLio.IntelliTraxBCP.Tests
 			Assert.Equal( "40-40-00-7B", Hex( CommandFactory.CreateMoveXMotorPacket( 12.34f ) ) );
 			Assert.Equal( "40-20-FF-6A", Hex( CommandFactory.CreateMoveYMotorPacket( -1.5f ) ) );
 			Assert.Equal( "40-92-03-00-64-00-C8", Hex( CommandFactory.CreateMoveRelativeToSheetEdgePacket( ERelativeToSheetEdge.PRIOR_EDGE_REL_OPTICS, 10f, 2f ) ) );
+			// 2.1f * 100 is a little under 210 in float arithmetic.
+			Assert.Equal( "40-20-00-D2", Hex( CommandFactory.CreateMoveYMotorPacket( 2.1f ) ) );
+			Assert.Equal( "00-D2", Hex( CommandFactory.CreateMoveRelativeToSheetEdgePacket( ERelativeToSheetEdge.PRIOR_EDGE_REL_OPTICS, 10f, 2.1f ), 5, 2 ) );
 			Assert.Equal( "40-91", Hex( CommandFactory.CreateYPixelStepAlignmentPacket() ) );
 			Assert.Equal( "40-91-FF-FF", Hex( CommandFactory.CreateYPixelStepAlignmentPacket( -1 ) ) );
 			Assert.Equal( "40-94", Hex( CommandFactory.CreatePaperStopPacket() ) );

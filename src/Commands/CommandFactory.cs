@@ -917,8 +917,9 @@ namespace AlraLio.IntelliTraxBCP.Commands
             byte[] packetData   = new byte[4];
             byte[] arWCommand   = ByteFormatter.GetBytes(SwapBytes.Swap(TRK_MOVE_Y_MOTOR));
             // Y uses hundredths of a millimetre while X uses tenths, for example 1.5 mm becomes
-            // 150. The short range limits Y to about ±327 mm.
-            short  y_mm_val     = (short)(y_mm*100.0f);
+            // 150. The short range limits Y to about ±327 mm. The product is rounded to two
+            // decimals before the cast, so the float error does not turn 2.1 mm into 209.
+            short  y_mm_val     = (short)Math.Round(y_mm*100.0f, 2);
             byte[] arYPos       = ByteFormatter.GetBytes(SwapBytes.Swap(y_mm_val));
 
             arWCommand.CopyTo(packetData,0);
@@ -933,9 +934,10 @@ namespace AlraLio.IntelliTraxBCP.Commands
             byte[] packetData   = new byte[7];
             byte[] pktHeader    = ByteFormatter.GetBytes(SwapBytes.Swap(TRK_MOVE_REL_TO_SHEET_EDGE));
             // This uses the same scaling as the single-axis moves: X in tenths of a millimetre, Y
-            // in hundredths, for example x=10 becomes 100 and y=2 becomes 200.
+            // in hundredths, for example x=10 becomes 100 and y=2 becomes 200; Y is rounded to two
+            // decimals first, as in CreateMoveYMotorPacket.
             short  x_tenthmm_val= (short)(x_mm*10.0f);
-            short  y_mm_val     = (short)(y_mm*100.0f);
+            short  y_mm_val     = (short)Math.Round(y_mm*100.0f, 2);
             byte[] arXPos       = ByteFormatter.GetBytes(SwapBytes.Swap(x_tenthmm_val));
             byte[] arYPos       = ByteFormatter.GetBytes(SwapBytes.Swap(y_mm_val));
 
