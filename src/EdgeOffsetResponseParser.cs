@@ -2,6 +2,7 @@ using System;
 
 using AlraLio.BCP.Utility;
 using AlraLio.IntelliTraxBCP.Utility;
+using AlraLio.IntelliTraxBCP.Commands;
 using AlraLio.IntelliTraxBCP;
 
 namespace AlraLio.IntelliTraxBCP
@@ -23,7 +24,7 @@ namespace AlraLio.IntelliTraxBCP
 		{
 			// The payload has to hold at least 37 bytes; a shorter one throws
 			// IndexOutOfRangeException.
-			if ( pp.GetCommandID () != 0x8080 )
+			if ( pp.GetCommandID () != CommandFactory.STN_GET_EDGE_OFFSET )
 				throw new System.ArgumentException("argument is not a station get edge offset");
 			byte [] buf;
 			buf = pp.GetPayload();

@@ -20,7 +20,7 @@ namespace AlraLio.IntelliTraxBCP
 		{
 			// Only the first payload byte is read, and an empty payload throws
 			// IndexOutOfRangeException; pp must not be null.
-			if ( pp.GetCommandID () != 0x8068 )
+			if ( pp.GetCommandID () != CommandFactory.GETDASINFO_COMMAND )
 				throw new System.ArgumentException("argument is not an instrument type command");
 
 			// The byte is cast without checking, so a value outside EInstrType comes through as an

@@ -5,6 +5,7 @@ using AlraLio.BCP;
 using AlraLio.BCP.Utility;
 using System.Collections;
 using AlraLio.IntelliTraxBCP.Utility;
+using AlraLio.IntelliTraxBCP.Commands;
 
 namespace AlraLio.IntelliTraxBCP
 {
@@ -84,7 +85,7 @@ namespace AlraLio.IntelliTraxBCP
 				IntelliTraxPacketParser parser = new IntelliTraxPacketParser( packet as BCPPacket );
 				
 				// Skipped status packets are neither copied to streamOutput nor returned.
-				if ( bIgnoreIOStatus && parser.GetCommandID () == 0x8060 )
+				if ( bIgnoreIOStatus && parser.GetCommandID () == CommandFactory.IO_STATUS )
 					packet = m_bcpPacketIS.ReadNextBCPPacket();
 				else 
 				{

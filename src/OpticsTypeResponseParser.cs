@@ -23,7 +23,7 @@ namespace AlraLio.IntelliTraxBCP
 		{
 			// Only the first payload byte is read, and an empty payload throws; the value is cast
 			// to EOpticsTypeRespond without checking.
-			if ( pp.GetCommandID () != 0x00b0 )
+			if ( pp.GetCommandID () != CommandFactory.DAS_GET_OPTICS_TYPE )
 				throw new System.ArgumentException("argument is not an optics type");
 			m_opticsType = (EOpticsTypeRespond) ( pp.GetPayload()[0] );
 
