@@ -143,19 +143,19 @@ namespace AlraLio.IntelliTraxBCP
 
 			if ( GetPayloadStatus() == EPayloadStatus.RESPONSE_ERROR)
 			{
-				byte [] foo = GetPayload ();
+				byte [] payload = GetPayload ();
 
 				int numErr = 0;
 				// Reads the error list from the stripped payload in big-endian order, in the same
 				// layout as the constructor, capped by the length available.
-				if ( foo.Length >= 2 )
-					numErr = Math.Min( ( foo[0] << 8) + foo[1], ( foo.Length - 2 ) / 2 );
+				if ( payload.Length >= 2 )
+					numErr = Math.Min( ( payload[0] << 8) + payload[1], ( payload.Length - 2 ) / 2 );
 
 				if ( numErr > 0 ) {
 					for (int err = 0; err < numErr; err ++ )
 					{
 						int errID;
-						errID = ( foo[2 + 2 * err ] << 8 ) + foo [ 2 + 2 * err + 1];
+						errID = ( payload[2 + 2 * err ] << 8 ) + payload [ 2 + 2 * err + 1];
 						ToReturn += String.Format(" Error[{0}] = 0x{1:X}", err,  errID );
 					}
 				}

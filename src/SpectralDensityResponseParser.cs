@@ -129,15 +129,15 @@ namespace AlraLio.IntelliTraxBCP
 		/// A nonzero password is used only when the filter byte has the encryption bit set; the
 		/// payload needs at least 73 bytes.
 		/// </summary>
-		public SpectralDensityResponseParser( IntelliTraxPacketParser parser, UInt32 m_uiPassword )
+		public SpectralDensityResponseParser( IntelliTraxPacketParser parser, UInt32 uiPassword )
 		{
             UInt16 usEvenNibble;
             UInt16 usOddNibble;
                         
             // The low 16 bits are applied to odd-indexed readings and the high 16 bits to
             // even-indexed ones.
-            usEvenNibble = Convert.ToUInt16( m_uiPassword & 0xffff );
-            usOddNibble  = Convert.ToUInt16( ( m_uiPassword >> 16 ) & 0xffff );
+            usEvenNibble = Convert.ToUInt16( uiPassword & 0xffff );
+            usOddNibble  = Convert.ToUInt16( ( uiPassword >> 16 ) & 0xffff );
 
             if ( parser == null )
                 throw new System.ArgumentNullException("parser");

@@ -919,8 +919,8 @@ namespace AlraLio.IntelliTraxBCP.Commands
             // Y uses hundredths of a millimetre while X uses tenths, for example 1.5 mm becomes
             // 150. The short range limits Y to about ±327 mm. The product is rounded to two
             // decimals before the cast, so the float error does not turn 2.1 mm into 209.
-            short  y_mm_val     = (short)Math.Round(y_mm*100.0f, 2);
-            byte[] arYPos       = ByteFormatter.GetBytes(SwapBytes.Swap(y_mm_val));
+            short  y_hundredthmm_val = (short)Math.Round(y_mm*100.0f, 2);
+            byte[] arYPos       = ByteFormatter.GetBytes(SwapBytes.Swap(y_hundredthmm_val));
 
             arWCommand.CopyTo(packetData,0);
             arYPos.CopyTo(packetData,2);
@@ -937,9 +937,9 @@ namespace AlraLio.IntelliTraxBCP.Commands
             // in hundredths, for example x=10 becomes 100 and y=2 becomes 200; Y is rounded to two
             // decimals first, as in CreateMoveYMotorPacket.
             short  x_tenthmm_val= (short)(x_mm*10.0f);
-            short  y_mm_val     = (short)Math.Round(y_mm*100.0f, 2);
+            short  y_hundredthmm_val = (short)Math.Round(y_mm*100.0f, 2);
             byte[] arXPos       = ByteFormatter.GetBytes(SwapBytes.Swap(x_tenthmm_val));
-            byte[] arYPos       = ByteFormatter.GetBytes(SwapBytes.Swap(y_mm_val));
+            byte[] arYPos       = ByteFormatter.GetBytes(SwapBytes.Swap(y_hundredthmm_val));
 
             pktHeader.CopyTo(packetData,0);
             packetData[2] = (byte)rel;

@@ -91,12 +91,12 @@ namespace AlraLio.IntelliTraxBCP.Interpolation
 			double d1 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX - 10)];
 			double d2 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX + 10)];
 
-			double dY = (double)iCoordX;
-			double dX = dP0 * (dY - d1) * (dY - d2) / ((d0 - d1) * (d0 - d2));
-			double dY1 = dP1 * (dY - d0) * (dY - d2) / ((d1 - d0) * (d1 - d2));
-			double dY2 = dP2 * (dY - d0) * (dY - d1) / ((d2 - d0) * (d2 - d1));
+			double dX = (double)iCoordX;
+			double dY0 = dP0 * (dX - d1) * (dX - d2) / ((d0 - d1) * (d0 - d2));
+			double dY1 = dP1 * (dX - d0) * (dX - d2) / ((d1 - d0) * (d1 - d2));
+			double dY2 = dP2 * (dX - d0) * (dX - d1) / ((d2 - d0) * (d2 - d1));
 
-			return (dX + dY1 + dY2);
+			return (dY0 + dY1 + dY2);
 		}
 
 		private double FindInterpolatedPointFrom4Points(double[] arrXCoords, double[] arrYCoords, int iCoordX)
@@ -113,13 +113,13 @@ namespace AlraLio.IntelliTraxBCP.Interpolation
 			double d2 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX + 10)];
 			double d3 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX + 30)];
 
-			double dY = (double)iCoordX;
-			double dX = dP0 * ((dY - d1) * (dY - d2) * (dY - d3)) / ((d0 - d1) * (d0 - d2) * (d0 - d3));
-			double dY1 = dP1 * ((dY - d0) * (dY - d2) * (dY - d3)) / ((d1 - d0) * (d1 - d2) * (d1 - d3));
-			double dY2 = dP2 * ((dY - d0) * (dY - d1) * (dY - d3)) / ((d2 - d0) * (d2 - d1) * (d2 - d3));
-			double dY3 = dP3 * ((dY - d0) * (dY - d1) * (dY - d2)) / ((d3 - d0) * (d3 - d1) * (d3 - d2));
+			double dX = (double)iCoordX;
+			double dY0 = dP0 * ((dX - d1) * (dX - d2) * (dX - d3)) / ((d0 - d1) * (d0 - d2) * (d0 - d3));
+			double dY1 = dP1 * ((dX - d0) * (dX - d2) * (dX - d3)) / ((d1 - d0) * (d1 - d2) * (d1 - d3));
+			double dY2 = dP2 * ((dX - d0) * (dX - d1) * (dX - d3)) / ((d2 - d0) * (d2 - d1) * (d2 - d3));
+			double dY3 = dP3 * ((dX - d0) * (dX - d1) * (dX - d2)) / ((d3 - d0) * (d3 - d1) * (d3 - d2));
 
-			return (dX + dY1 + dY2 + dY3);
+			return (dY0 + dY1 + dY2 + dY3);
 		}
 	}
 }
