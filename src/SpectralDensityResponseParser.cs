@@ -181,7 +181,7 @@ namespace AlraLio.IntelliTraxBCP
 
                 // Readings occupy bytes 0-61 as 31 byte-swapped words, with i advancing two bytes
                 // per reading.
-                usRefl = SwapBytes.Swap ( Convert.ToUInt16(ByteFormatter.GetUShort (buf[i++], buf[i++]) ) );
+                usRefl = SwapBytes.Swap ( ByteFormatter.GetUShort (buf[i++], buf[i++]) );
 
                 if ( ( j & 1 ) == 1 )
                 {

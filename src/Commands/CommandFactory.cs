@@ -238,7 +238,7 @@ namespace AlraLio.IntelliTraxBCP.Commands
             byte[] packetData;
 
             for (int i=0; i<NUM_FILTERS; i++){
-                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fCWLs[i],(float)0.1,2))).CopyTo(arWLwrite,i*sizeof(ushort));
+                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fCWLs[i],0.1f,2))).CopyTo(arWLwrite,i*sizeof(ushort));
             }
 
             usSerNum = SwapBytes.Swap(usSerNum);
@@ -268,11 +268,11 @@ namespace AlraLio.IntelliTraxBCP.Commands
             byte[] packetData;
 
             for (int i=0; i<NUM_FILTERS; i++){
-                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fRefls[i],(float)0.01,2))).CopyTo(arReflsData,i*sizeof(ushort));
+                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fRefls[i],0.01f,2))).CopyTo(arReflsData,i*sizeof(ushort));
             }
 
             for (int i=0; i<NUM_FILTERS; i++){
-                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fCwls[i],(float)0.1,2))).CopyTo(arCwlsData,i*sizeof(ushort));
+                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fCwls[i],0.1f,2))).CopyTo(arCwlsData,i*sizeof(ushort));
             }
 
             packetData = new byte[arWCommand.Length + arReflsData.Length + arCwlsData.Length];
@@ -357,10 +357,10 @@ namespace AlraLio.IntelliTraxBCP.Commands
             byte[] packetData;
 
             for (int i=0; i<NUM_CAL_REFLS; i++){
-                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fWhiteRefls[i],(float)0.01,2))).CopyTo(arWhiteWrite,i*sizeof(ushort));
+                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fWhiteRefls[i],0.01f,2))).CopyTo(arWhiteWrite,i*sizeof(ushort));
             }
             for (int i=0; i<NUM_CAL_REFLS; i++){
-                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fBlackRefls[i],(float)0.01,2))).CopyTo(arBlackWrite,i*sizeof(ushort));
+                (SwapBytes.Swap(ByteFormatter.GetBytesFixedPt(fBlackRefls[i],0.01f,2))).CopyTo(arBlackWrite,i*sizeof(ushort));
             }
 
             usSerNum = SwapBytes.Swap(usSerNum);

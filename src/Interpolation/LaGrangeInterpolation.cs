@@ -91,7 +91,7 @@ namespace AlraLio.IntelliTraxBCP.Interpolation
 			double d1 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX - 10)];
 			double d2 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX + 10)];
 
-			double dX = (double)iCoordX;
+			double dX = iCoordX;
 			double dY0 = dP0 * (dX - d1) * (dX - d2) / ((d0 - d1) * (d0 - d2));
 			double dY1 = dP1 * (dX - d0) * (dX - d2) / ((d1 - d0) * (d1 - d2));
 			double dY2 = dP2 * (dX - d0) * (dX - d1) / ((d2 - d0) * (d2 - d1));
@@ -113,7 +113,7 @@ namespace AlraLio.IntelliTraxBCP.Interpolation
 			double d2 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX + 10)];
 			double d3 = arrXCoords[ReflConverter.GetIndexBasedOnWaveLength(iCoordX + 30)];
 
-			double dX = (double)iCoordX;
+			double dX = iCoordX;
 			double dY0 = dP0 * ((dX - d1) * (dX - d2) * (dX - d3)) / ((d0 - d1) * (d0 - d2) * (d0 - d3));
 			double dY1 = dP1 * ((dX - d0) * (dX - d2) * (dX - d3)) / ((d1 - d0) * (d1 - d2) * (d1 - d3));
 			double dY2 = dP2 * ((dX - d0) * (dX - d1) * (dX - d3)) / ((d2 - d0) * (d2 - d1) * (d2 - d3));
