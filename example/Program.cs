@@ -31,7 +31,7 @@ namespace AlraLio.IntelliTraxBCP.Example
 				IntelliTraxPacketParser[] parsers;
 
 				// A read ends when a measurement finishes or the file ends; an empty one, at the end.
-				while ( ( parsers = reader.ReadPacketParser( CommandFactory.MEASURE_COMMAND, 5000 ) ) != null && parsers.Length > 0 )
+				while ( ( parsers = reader.ReadPacketParser( CommandFactory.MEASURE_COMMAND, 5000 ) ).Length > 0 )
 					foreach ( IntelliTraxPacketParser parser in parsers )
 						Print( parser );
 			}
